@@ -3076,6 +3076,7 @@ namespace PSTSplitter
         /// Adds the files.
         /// </summary>
         /// <param name="sender">The sender.</param>
+        [Action("AddFiles:")]
         public void AddFiles(NSObject sender)
         {
             try
@@ -3241,6 +3242,7 @@ namespace PSTSplitter
                         // A file node is attached to the tree only after its folders have been
                         // filled. A file that fails to open is left out entirely.
                         nodeTree.NodeList.Add(objDir1);
+                        inputList.Add(fileName);
                         FooterLabelText.StringValue = " ";
                         RefreshTree();
                     }
@@ -3412,6 +3414,7 @@ namespace PSTSplitter
         /// Adds the folder.
         /// </summary>
         /// <param name="sender">The sender.</param>
+        [Action("AddFolder:")]
         public void AddFolder(NSObject sender)
         {
             try
@@ -3674,6 +3677,12 @@ namespace PSTSplitter
                         // "/Users/a/Mail" they are "Mail" and "/Users/a".
                         path3 = root.Substring(0, index);
                     }
+                    if (FindFileInInputList(root) == true)
+                    {
+                        BeginInvokeOnMainThread(() => { AddFolderAlert(); return; });
+                        continue;
+                    }
+                    inputList.Add(root);
 
                     // Get all pst/ost files recursively
                     var pstnames = System.IO.Directory.EnumerateFiles(root, "*.*", System.IO.SearchOption.AllDirectories);
@@ -4470,6 +4479,7 @@ namespace PSTSplitter
         /// Removes the item.
         /// </summary>
         /// <param name="sender">The sender.</param>
+        [Action("RemoveItem:")]
         public void RemoveItem(NSObject sender)
         {
             try

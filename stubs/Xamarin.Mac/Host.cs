@@ -417,7 +417,7 @@ namespace AppKit
             while (true)
             {
                 long now = Environment.TickCount64;
-                if (seconds >= 0 ? now - start >= seconds * 1000 : now - Interlocked.Read(ref MainQueue.LastPosted) >= 500 && MainQueue.Actions.Count == 0)
+                if (seconds >= 0 ? now - start >= seconds * 1000 : now - Math.Max(start, Interlocked.Read(ref MainQueue.LastPosted)) >= 500 && MainQueue.Actions.Count == 0)
                 {
                     return;
                 }
