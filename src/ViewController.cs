@@ -3073,6 +3073,26 @@ namespace PSTSplitter
         }
 
         /// <summary>
+        /// Opens the split options sheet over the main view.
+        /// </summary>
+        /// <param name="sender">The sender.</param>
+        [Action("SplitFiles:")]
+        public void SplitFiles(NSObject sender)
+        {
+            try
+            {
+                storyboard = NSStoryboard.FromName("Main", null);
+                controller = (NSViewController)storyboard.InstantiateControllerWithIdentifier("SaveDlg");
+                PresentViewControllerAsSheet(controller);
+            }
+            catch (Exception e)
+            {
+                string otpt = string.Format("{0} exception caught", e);
+                Log.WriteErrorLog(" " + otpt + " in VC.SF01");
+            }
+        }
+
+        /// <summary>
         /// Adds the files.
         /// </summary>
         /// <param name="sender">The sender.</param>

@@ -36,8 +36,6 @@ namespace AppKit
     public enum NSWindowButton
     {
         CloseButton,
-        MiniaturizeButton,
-        ZoomButton,
     }
 
     public class NSImage : NSObject
@@ -98,7 +96,7 @@ namespace AppKit
             internal set { window = value; }
         }
 
-        public void AddSubview(NSView view)
+        internal void AddSubview(NSView view)
         {
             view.Superview = this;
             Subviews.Add(view);
@@ -167,7 +165,7 @@ namespace AppKit
 
         public nint IndexOfSelectedItem { get; private set; }
 
-        public void SelectItem(nint index)
+        internal void SelectItem(nint index)
         {
             IndexOfSelectedItem = index;
         }
@@ -229,7 +227,7 @@ namespace AppKit
 
         public NSTabViewItem Selected { get; private set; }
 
-        public void Add(NSTabViewItem item)
+        internal void Add(NSTabViewItem item)
         {
             item.TabView = this;
             items.Add(item);
@@ -278,7 +276,7 @@ namespace AppKit
 
         public nint ClickedRow { get; internal set; } = -1;
 
-        public void AddColumn(NSTableColumn column)
+        internal void AddColumn(NSTableColumn column)
         {
             columns.Add(column);
         }

@@ -10,7 +10,7 @@ namespace System
     /// <summary>
     /// The native integer of Xamarin.Mac's unified API, as a plain 64-bit value.
     /// </summary>
-    public struct nint : IComparable<nint>
+    public struct nint
     {
         readonly long value;
 
@@ -30,7 +30,6 @@ namespace System
         public static bool operator <=(nint a, nint b) => a.value <= b.value;
         public static bool operator >=(nint a, nint b) => a.value >= b.value;
 
-        public int CompareTo(nint other) => value.CompareTo(other.value);
         public override bool Equals(object obj) => obj is nint other && other.value == value;
         public override int GetHashCode() => value.GetHashCode();
         public override string ToString() => value.ToString();
@@ -164,15 +163,9 @@ namespace Foundation
 
     public class NSNotification : NSObject
     {
-        internal NSNotification(string name, NSObject obj)
+        internal NSNotification()
         {
-            Name = name;
-            Object = obj;
         }
-
-        public string Name { get; }
-
-        public NSObject Object { get; }
     }
 
     /// <summary>
@@ -192,7 +185,7 @@ namespace Foundation
 
         public void PostNotificationName(string name, NSObject obj)
         {
-            NSNotification notification = new NSNotification(name, obj);
+            NSNotification notification = new NSNotification();
             foreach (KeyValuePair<string, Action<NSNotification>> observer in observers.ToArray())
             {
                 if (observer.Key == name)
