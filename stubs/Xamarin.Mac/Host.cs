@@ -389,7 +389,7 @@ namespace AppKit
                     Show();
                     break;
                 case "wait":
-                    Wait(rest.Length > 0 ? double.Parse(rest) : -1);
+                    Wait(rest.Length > 0 ? double.Parse(rest, System.Globalization.CultureInfo.InvariantCulture) : -1);
                     break;
                 case "click":
                     Click(rest, name, row);

@@ -16,6 +16,8 @@ namespace PSTSplitter.Tests
         {
             Home = Directory.CreateTempSubdirectory("pstsplitter").FullName;
             Directory.CreateDirectory(Desktop);
+            string home = Home;
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(home, true);
         }
 
         public string Home { get; }
