@@ -1125,8 +1125,9 @@ namespace PSTSplitter
             }
             try
             {
-                // nodeTree is built in ViewDidLoad, which AppKit calls after AwakeFromNib for a
-                // storyboard controller.
+                // nodeTree is built here or in ViewDidLoad, whichever runs first, so that the data
+                // source always holds the root that files are added to.
+                nodeTree = nodeTree ?? new Node("Desktop", "DesktopRoot", "", "", "", "", 0, 1, null, null, null, 0);
                 treeDataSourceObj = new TreeDataSource(nodeTree);
                 TreeOutlineView.DataSource = treeDataSourceObj;
                 TreeOutlineView.Delegate = new TreeDelegate(treeDataSourceObj);
@@ -1610,8 +1611,8 @@ namespace PSTSplitter
                         stopFlag = 1;
                         int count = 0;
                         // This waits at most about nine 50 ms sleeps (roughly 450 ms) for the
-                        // loader to see stopFlag. After that it continues even if the loader is
-                        // still running.
+                        // loader to see stopFlag. A loader still running after that keeps this
+                        // click from starting a second one; it stops and clears both flags.
                         while (iTableTreadFlag == 1)
                         {
                             count++;
@@ -1620,6 +1621,10 @@ namespace PSTSplitter
                             {
                                 break;
                             }
+                        }
+                        if (iTableTreadFlag == 1)
+                        {
+                            return;
                         }
                     }
                     else
@@ -1899,7 +1904,7 @@ namespace PSTSplitter
 
             try
             {
-                nodeTree = new Node("Desktop", "DesktopRoot", "", "", "", "", 0, 1, null, null, null, 0);
+                nodeTree = nodeTree ?? new Node("Desktop", "DesktopRoot", "", "", "", "", 0, 1, null, null, null, 0);
             }
             catch (Exception e)
             {
@@ -2075,6 +2080,8 @@ namespace PSTSplitter
             {
                 iFileCount = 0;
                 iFileCountForDispaly = 0;
+                // Each export starts without a current output file, as the first one does.
+                curFile = string.Empty;
                 TotMailCountList.Clear();
                 TotExportedCountList.Clear();
                 ExportedStatusList.Clear();
@@ -2303,6 +2310,7 @@ namespace PSTSplitter
                     {
                         string otpt = string.Format("{0} exception caught", e);
                         Log.WriteErrorLog(" " + otpt + " in VC.Thread08");
+                        if (pst2 != null) { pst2.Dispose(); }
                         TotMailCountList.Insert(iFileCount, 0);
                         ExportedStatusList.Insert(iFileCount, "Error");
                         TotExportedCountList.Insert(iFileCount, 0);
@@ -3746,8 +3754,9 @@ namespace PSTSplitter
                             }
 
                             // Search in Tree for the directory node of this file
-                            // result 1 says the directory is already created inside nodeTree
-                            Node nodeSelected = nodeTree;
+                            // result 1 says the directory is already created inside the chosen
+                            // folder's node
+                            Node nodeSelected = objDir1;
                             int foundLevel = 0;
                             int result = FindNode(ref nodeSelected, root, fileName, ref foundLevel);
                             Node objDir = objDir11;
@@ -3818,6 +3827,8 @@ namespace PSTSplitter
                                     objDir11 = objDir;
                                 }
                             }
+                            // objDir11 is now this file's directory node, found or just created.
+                            objDir = objDir11;
                             // Add new node for new pst and add information with related
 
                             String dir = fileName;
@@ -4298,7 +4309,7 @@ namespace PSTSplitter
                     BeginInvokeOnMainThread(() => { UpdateZeroCountFooterLabel(); return; });
                     iTableTreadFlag = 0;
                     BeginInvokeOnMainThread(() => { HideProgressBar(); return; });
-                    StopButton.Enabled = false;
+                    BeginInvokeOnMainThread(() => { DisableStopButton(); return; });
                     return;
                 }
                 int s = 0, e1 = 50;

@@ -82,13 +82,17 @@ namespace PSTSplitter.Tests
             File.WriteAllText(app.Home + "/mail/empty.pst", "");
             File.WriteAllText(app.Home + "/mail/notes.txt", "notes");
             string mail = app.Home + "/mail";
+            app.Store("more/z.pst", Folder("Inbox", "IPF.Note", Mails(1, "z")));
+            app.Store("more/2020/w.pst", Folder("Inbox", "IPF.Note", Mails(1, "w")));
 
-            string output = app.Run("click Add Folder", mail, "wait", "click Add Folder", mail + "/", "wait", "", "show");
+            string output = app.Run("click Add Folder", mail, "wait", "click Add Folder", mail + "/", "wait", "", "click Add Folder", app.Home + "/more", "wait", "show");
 
             Assert.Contains("alert: Already Exists: Selected folder(s) already exists.", output);
             Assert.Equal("TreeOutlineView: Mail stores\n  0: [ ] Desktop\n  1:   [ ] " + mail + "\n  2:     [ ] top.pst\n  3:       Top of Personal Folders (0)\n  4:         Inbox (1)\n"
                 + "  5:     [ ] 2020\n  6:       [ ] y.ost\n  7:         Top of Personal Folders (0)\n  8:           Inbox (2)\n"
-                + "  9:       [ ] q1\n  10:         [ ] x.pst\n  11:           Top of Personal Folders (0)\n  12:             Inbox (3)\n", Tree(Shows(output)[0]));
+                + "  9:       [ ] q1\n  10:         [ ] x.pst\n  11:           Top of Personal Folders (0)\n  12:             Inbox (3)\n"
+                + "  13:   [ ] " + app.Home + "/more\n  14:     [ ] z.pst\n  15:       Top of Personal Folders (0)\n  16:         Inbox (1)\n"
+                + "  17:     [ ] 2020\n  18:       [ ] w.pst\n  19:         Top of Personal Folders (0)\n  20:           Inbox (1)\n", Tree(Shows(output)[0]));
         }
 
         [Fact]

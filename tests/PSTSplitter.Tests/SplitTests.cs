@@ -132,12 +132,17 @@ namespace PSTSplitter.Tests
             Assert.Equal("Photos", subjects(new[] { "type Check6 on", "type Check62 on", "type Check624 on", "type extStr .zip;.rar" }));
             Assert.Equal("Lunch,budget", subjects(new[] { "type Check6 on", "type Check63 on", "type Check63Size1 800", "type Check63Size2 1", "type Check63SizeType2 KB" }));
 
-            string dest = app.Home + "/sized";
-            Split(app, a, dest, "type filterCheck on", "type Check4 on", "type Check4Size 1", "type Check4SizeType KB");
-            string[] files = Directory.GetFiles(dest, "*.pst", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).ToArray();
-            Assert.Equal(new[] { "a.pst", "a_1.pst", "a_2.pst" }, files.Select(Path.GetFileName).Take(3));
-            Assert.All(files, f => Assert.StartsWith("Inbox:", Contents(f)[0]));
-            Assert.Equal(5, files.Sum(f => Contents(f).Count));
+            // Two split runs by size in one session: the second starts its own files in its own destination.
+            string[] bySize = { "type filterCheck on", "type Check4 on", "type Check4Size 1", "type Check4SizeType KB", "click OK", "wait", "", "" };
+            app.Run(new[] { "click Add Files", a, "check TreeOutlineView 1", "click Split", "type DestPath " + app.Home + "/sized1" }.Concat(bySize)
+                .Concat(new[] { "click Split", "type DestPath " + app.Home + "/sized2" }).Concat(bySize).ToArray());
+            foreach (string dest in new[] { app.Home + "/sized1", app.Home + "/sized2" })
+            {
+                string[] files = Directory.GetFiles(dest, "*.pst", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).ToArray();
+                Assert.Equal(new[] { "a.pst", "a_1.pst", "a_2.pst" }, files.Select(Path.GetFileName).Take(3));
+                Assert.All(files, f => Assert.StartsWith("Inbox:", Contents(f)[0]));
+                Assert.Equal(5, files.Sum(f => Contents(f).Count));
+            }
         }
 
         [Fact]
