@@ -2529,10 +2529,10 @@ namespace PSTSplitter
                                                             Aspose.Email.MailAddress aa = new Aspose.Email.MailAddress(s2);
                                                             if (mm.To.Contains(aa))
                                                             {
-                                                                bObAdd = bObAdd; foundTo = 1;
+                                                                foundTo = 1;
                                                             }
                                                         }
-                                                        if (foundTo == 0) { bObAdd = bObAdd == true ? false : false; }
+                                                        if (foundTo == 0) { bObAdd = false; }
                                                     }
                                                     if (Constants.Check3 == 1 && Constants.Check3Text.Length > 0)
                                                     {
@@ -2540,11 +2540,7 @@ namespace PSTSplitter
                                                         // match.
                                                         if (mm.Subject.IndexOf(Constants.Check3Text) < 0)
                                                         {
-                                                            bObAdd = bObAdd == true ? false : false;
-                                                        }
-                                                        else
-                                                        {
-                                                            bObAdd = bObAdd;
+                                                            bObAdd = false;
                                                         }
                                                     }
                                                     // The size filter does not reject messages. It
@@ -2675,31 +2671,22 @@ namespace PSTSplitter
                                                                 Log.WriteErrorLog(" " + otpt + " in VC.Thread08");
                                                             }
                                                         }
-                                                        bObAdd = bObAdd;
                                                     }
                                                     if (Constants.Check5 == 1)
                                                     {
                                                         // The date filter reads its range from Check3SD and
                                                         // Check3ED. See CheckDate for which bounds are
                                                         // inclusive.
-                                                        if (CheckDate(mm.Date) == true)
+                                                        if (CheckDate(mm.Date) == false)
                                                         {
-                                                            bObAdd = bObAdd;
-                                                        }
-                                                        else
-                                                        {
-                                                            bObAdd = bObAdd == true ? false : false; ;
+                                                            bObAdd = false;
                                                         }
                                                     }
                                                     if (Constants.Check6 == 1)
                                                     {
-                                                        if (CheckAtt(mm, msg) == true)
+                                                        if (CheckAtt(mm, msg) == false)
                                                         {
-                                                            bObAdd = bObAdd;
-                                                        }
-                                                        else
-                                                        {
-                                                            bObAdd = bObAdd == true ? false : false;
+                                                            bObAdd = false;
                                                         }
                                                     }
                                                 }
