@@ -1141,8 +1141,7 @@ namespace PSTSplitter
             }
             try
             {
-                NSTabViewItem item1 = TabView.Items[0];
-                this.TabView.Select(item1);
+                TabView.Select(TabView.Items[0]);
             }
             catch (Exception e)
             {
@@ -1763,8 +1762,7 @@ namespace PSTSplitter
                 }
                 try
                 {
-                    NSTabViewItem item1 = TabView.Items[0];
-                    this.TabView.Select(item1);
+                    TabView.Select(TabView.Items[0]);
                 }
                 catch (Exception e)
                 {
@@ -1942,8 +1940,7 @@ namespace PSTSplitter
             //tab1 selected
             try
             {
-                NSTabViewItem item1 = TabView.Items[0];
-                this.TabView.Select(item1);
+                TabView.Select(TabView.Items[0]);
             }
             catch (Exception e)
             {
@@ -2002,8 +1999,7 @@ namespace PSTSplitter
             }
             try
             {
-                NSTabViewItem item1 = TabView.Items[1];
-                this.TabView.Select(item1);
+                TabView.Select(TabView.Items[1]);
             }
             catch (Exception e)
             {
@@ -2459,9 +2455,9 @@ namespace PSTSplitter
                                 }
                                 try
                                 {
-                                    Aspose.Email.Mapi.MapiMessage msg = new Aspose.Email.Mapi.MapiMessage();
+                                    Aspose.Email.Mapi.MapiMessage msg = null;
                                     Aspose.Email.Mapi.MailConversionOptions options = null;
-                                    Aspose.Email.MailMessage mm = new Aspose.Email.MailMessage();
+                                    Aspose.Email.MailMessage mm = null;
                                     try
                                     {
                                         try
@@ -2492,7 +2488,6 @@ namespace PSTSplitter
                                             // bObAdd stays true, so the message is still copied.
                                             iToskip = 1;
                                         }
-                                        int dACount = msg.Attachments.Count;
                                         bool bObAdd = true;
                                         try
                                         {
@@ -2860,9 +2855,8 @@ namespace PSTSplitter
             {
                 DateTime sd = Constants.Check3SD;
                 DateTime ed = Constants.Check3ED;
-                DateTime mm = mailDate;
                 DateTime sd1 = new DateTime(sd.Year, sd.Month, sd.Day);
-                DateTime mm1 = new DateTime(mm.Year, mm.Month, mm.Day);
+                DateTime mm1 = new DateTime(mailDate.Year, mailDate.Month, mailDate.Day);
                 // Only the calendar date is compared; times of day are dropped. The start day is
                 // inclusive and the end day exclusive. With a range of 1 March to 5 March, mail
                 // from 1 March passes and mail from 5 March fails.
@@ -3169,8 +3163,7 @@ namespace PSTSplitter
 
                         FileInfo finfo = new System.IO.FileInfo(fileName);
                         string dir = finfo.DirectoryName;
-                        int index1 = -1;
-                        index1 = dir.LastIndexOf("/", StringComparison.CurrentCulture);
+                        int index1 = dir.LastIndexOf("/", StringComparison.CurrentCulture);
                         int dirLen = dir.Length;
                         // A trailing slash is stripped first, so LastIndexOf finds the separator
                         // before the last directory name.
@@ -3369,10 +3362,6 @@ namespace PSTSplitter
             try
             {
                 ret = false;
-                if (inputList.Count == 0)
-                {
-                    ret = false;
-                }
                 // The match is an exact, case-sensitive comparison of full paths.
                 inputList.ForEach(item =>
                 {
@@ -3402,10 +3391,6 @@ namespace PSTSplitter
             {
                 bool retVal = false;
                 findFlag = false;
-                if (inputList.Count == 0)
-                {
-                    retVal = false;
-                }
                 inputList.ForEach(item =>
                 {
                     if (fileName == item)
@@ -3674,8 +3659,7 @@ namespace PSTSplitter
                 {
                     String root = u.Path;
 
-                    int index = -1;
-                    index = root.LastIndexOf("/", StringComparison.CurrentCulture);
+                    int index = root.LastIndexOf("/", StringComparison.CurrentCulture);
                     int rootLen = root.Length;
                     if (index == rootLen - 1)
                     {
@@ -3752,7 +3736,6 @@ namespace PSTSplitter
                             {
                                 continue;
                             }
-                            int subInBxLen = subInBxDirNames.Length;
                             // if the directory is not created already than create from root node else create from already existing path
                             if (result == 1)
                             {
@@ -3819,7 +3802,6 @@ namespace PSTSplitter
                             // Add new node for new pst and add information with related
 
                             String dir = fileName;
-                            index = -1;
                             index = dir.LastIndexOf("/", StringComparison.CurrentCulture);
                             if (index != -1)
                             {
@@ -3889,8 +3871,6 @@ namespace PSTSplitter
                                     Log.WriteErrorLog("Null reference for " + fileName + " in VC.FDFT06");
                                 }
                                 objDir.NodeList.Add(objDir2);
-
-                                string temp1 = "1" + fileName;
                             }
                             catch (Exception ex)
                             {
@@ -4318,7 +4298,6 @@ namespace PSTSplitter
                     BeginInvokeOnMainThread(() => ChangeColumnName("From", "To"));
                 }
 
-                int a1 = 0;
                 // repear from start of each item to end of item by reading 50 msgs at a time on memory
                 while (true)
                 {
@@ -4355,7 +4334,6 @@ namespace PSTSplitter
                             {
                                 break;
                             }
-                            a1++;
                             try
                             {
                                 Aspose.Email.Mapi.MapiMessage msg = null;
