@@ -1644,7 +1644,7 @@ namespace PSTSplitter
                     RPaneTable.ReloadData();
                     return;
                 }
-                Node item = (Node)(TreeOutlineView.ItemAtRow((System.nint)clickedRow));
+                Node item = (Node)TreeOutlineView.ItemAtRow(clickedRow);
                 curSelectedRowName = item.Name;
                 // Only itemFlag 3 nodes hold a mailbox folder, and only those have messages to
                 // list. Directory nodes (1) and file nodes (2) clear the pane instead.
@@ -1868,7 +1868,7 @@ namespace PSTSplitter
                 Tab22Table.Delegate = new Tab22TableDelegate(Tab22DataSourceObj);
                 Tab22Table.ReloadData();
                 // The newest row is scrolled into view.
-                Tab22Table.ScrollRowToVisible((nint)(iFileCountForDispaly - 1));
+                Tab22Table.ScrollRowToVisible(iFileCountForDispaly - 1);
 
             }
             catch (Exception e)
@@ -2548,7 +2548,7 @@ namespace PSTSplitter
                                                         long temp = 0;
                                                         try
                                                         {
-                                                            temp = (new System.IO.FileInfo(curFile)).Length;
+                                                            temp = new System.IO.FileInfo(curFile).Length;
                                                         }
                                                         catch (Exception e)
                                                         {
@@ -4427,8 +4427,8 @@ namespace PSTSplitter
         {
             // Column 0 holds the attachment flag, so only columns 1 and 2 are renamed.
             NSTableColumn[] aItems = RPaneTable.TableColumns();
-            ((NSTableColumn)(aItems.GetValue(1))).Title = name1;
-            ((NSTableColumn)(aItems.GetValue(2))).Title = name2;
+            aItems[1].Title = name1;
+            aItems[2].Title = name2;
         }
         /// <summary>
         /// Refreshes the table.
