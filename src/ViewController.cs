@@ -96,7 +96,7 @@ namespace PSTSplitter
         /// <summary>
         /// The i table thread flag
         /// </summary>
-        int iTableTreadFlag;
+        int iTableThreadFlag;
         /// <summary>
         /// The stop flag
         /// </summary>
@@ -116,7 +116,7 @@ namespace PSTSplitter
         /// <summary>
         /// The file count for display
         /// </summary>
-        int iFileCountForDispaly;
+        int iFileCountForDisplay;
         /// <summary>
         /// The total mail count
         /// </summary>
@@ -1591,9 +1591,9 @@ namespace PSTSplitter
         {
             try
             {
-                // iTableTreadFlag is 1 while DisplayMsgInTable is filling the table. A new folder
+                // iTableThreadFlag is 1 while DisplayMsgInTable is filling the table. A new folder
                 // can only be loaded after the user agrees to cancel the running load.
-                if (iTableTreadFlag == 1)
+                if (iTableThreadFlag == 1)
                 {
                     NSAlert closeDlg = new NSAlert()
                     {
@@ -1612,7 +1612,7 @@ namespace PSTSplitter
                         // This waits at most about nine 50 ms sleeps (roughly 450 ms) for the
                         // loader to see stopFlag. A loader still running after that keeps this
                         // click from starting a second one; it stops and clears both flags.
-                        while (iTableTreadFlag == 1)
+                        while (iTableThreadFlag == 1)
                         {
                             count++;
                             Thread.Sleep(50);
@@ -1621,7 +1621,7 @@ namespace PSTSplitter
                                 break;
                             }
                         }
-                        if (iTableTreadFlag == 1)
+                        if (iTableThreadFlag == 1)
                         {
                             return;
                         }
@@ -1663,7 +1663,7 @@ namespace PSTSplitter
 
                 // The flag is set on the main thread before the worker starts. A quick second
                 // click then already sees the load as running.
-                iTableTreadFlag = 1;
+                iTableThreadFlag = 1;
                 BackgroundWorker bw = new BackgroundWorker();
                 bw.DoWork += new DoWorkEventHandler(this.DisplayMsgInTable);
                 // The clicked node is passed to the worker as its argument.
@@ -1854,7 +1854,7 @@ namespace PSTSplitter
             try
             {
                 Tab22DataSourceObj.Tab22TableList.Clear();
-                for (int iValue = 0; iValue < iFileCountForDispaly; iValue++)
+                for (int iValue = 0; iValue < iFileCountForDisplay; iValue++)
                 {
                     // Rows are added only for indexes present in all four lists. The export thread
                     // fills these lists one after another, and this runs on the main thread in
@@ -1868,7 +1868,7 @@ namespace PSTSplitter
                 Tab22Table.Delegate = new Tab22TableDelegate(Tab22DataSourceObj);
                 Tab22Table.ReloadData();
                 // The newest row is scrolled into view.
-                Tab22Table.ScrollRowToVisible(iFileCountForDispaly - 1);
+                Tab22Table.ScrollRowToVisible(iFileCountForDisplay - 1);
 
             }
             catch (Exception e)
@@ -1914,7 +1914,7 @@ namespace PSTSplitter
             {
                 nodeTree.Parent = null;
                 nodeTree.State = 1;
-                iTableTreadFlag = 0;
+                iTableThreadFlag = 0;
                 stopFlag = 0;
                 deleteFlag = 0;
                 curSelectedRowName = "";
@@ -2075,7 +2075,7 @@ namespace PSTSplitter
             try
             {
                 iFileCount = 0;
-                iFileCountForDispaly = 0;
+                iFileCountForDisplay = 0;
                 // Each export starts without a current output file, as the first one does.
                 curFile = string.Empty;
                 TotMailCountList.Clear();
@@ -2159,7 +2159,7 @@ namespace PSTSplitter
                             TotMailCountList.Insert(iFileCount, 0);
                             ExportedStatusList.Insert(iFileCount, "Error");
                             TotExportedCountList.Insert(iFileCount, 0);
-                            iFileCountForDispaly++;
+                            iFileCountForDisplay++;
                             iFileCount++;
                             BeginInvokeOnMainThread(() => { UpdateExportStatus(); return; });
                             continue;
@@ -2232,7 +2232,7 @@ namespace PSTSplitter
                             TotMailCountList.Insert(iFileCount, 0);
                             ExportedStatusList.Insert(iFileCount, "Error");
                             TotExportedCountList.Insert(iFileCount, 0);
-                            iFileCountForDispaly++;
+                            iFileCountForDisplay++;
                             iFileCount++;
                             BeginInvokeOnMainThread(() => { UpdateExportStatus(); return; });
                             continue;
@@ -2310,7 +2310,7 @@ namespace PSTSplitter
                         TotMailCountList.Insert(iFileCount, 0);
                         ExportedStatusList.Insert(iFileCount, "Error");
                         TotExportedCountList.Insert(iFileCount, 0);
-                        iFileCountForDispaly++;
+                        iFileCountForDisplay++;
                         iFileCount++;
                         BeginInvokeOnMainThread(() => { UpdateExportStatus(); return; });
                         continue;
@@ -2376,14 +2376,14 @@ namespace PSTSplitter
                     {
 
                         // This clears the table-loader flag from the export thread.
-                        iTableTreadFlag = 0;
+                        iTableThreadFlag = 0;
                         Log.WriteErrorLog(" error in VC.Thread0901");
                         try
                         {
                             TotMailCountList.Insert(iFileCount, 0);
                             ExportedStatusList.Insert(iFileCount, "no data");
                             TotExportedCountList.Insert(iFileCount, 0);
-                            iFileCountForDispaly++;
+                            iFileCountForDisplay++;
                             iFileCount++;
                             BeginInvokeOnMainThread(() => { UpdateExportStatus(); return; });
                             continue;
@@ -2397,8 +2397,8 @@ namespace PSTSplitter
                     }
                     try
                     {
-                        iFileCountForDispaly++;
-                        // iFileCountForDispaly is raised before the row data is inserted.
+                        iFileCountForDisplay++;
+                        // iFileCountForDisplay is raised before the row data is inserted.
                         // UpdateExportStatus skips any index that is not yet present in all four
                         // lists, so a half-filled row is never shown.
                         TotMailCountList.Insert(iFileCount, iItemCount);
@@ -4056,9 +4056,9 @@ namespace PSTSplitter
             }
         }
         /// <summary>
-        /// Updates the loding count footer label.
+        /// Updates the loading count footer label.
         /// </summary>
-        public void UpdateLodingCountFooterLabel()
+        public void UpdateLoadingCountFooterLabel()
         {
             FooterLabelText.StringValue = "Loading ( " + curMsgCount.ToString() + " )";
         }
@@ -4274,7 +4274,7 @@ namespace PSTSplitter
                 if (iItemCount <= 0)
                 {
                     BeginInvokeOnMainThread(() => { UpdateZeroCountFooterLabel(); return; });
-                    iTableTreadFlag = 0;
+                    iTableThreadFlag = 0;
                     BeginInvokeOnMainThread(() => { HideProgressBar(); return; });
                     BeginInvokeOnMainThread(() => { DisableStopButton(); return; });
                     return;
@@ -4368,7 +4368,7 @@ namespace PSTSplitter
 
                                     BeginInvokeOnMainThread(() => RefreshTable());
                                     curMsgCount++;
-                                    BeginInvokeOnMainThread(() => UpdateLodingCountFooterLabel());
+                                    BeginInvokeOnMainThread(() => UpdateLoadingCountFooterLabel());
                                 }
                                 catch (Exception e)
                                 {
@@ -4400,7 +4400,7 @@ namespace PSTSplitter
 
                 // Both flags are cleared on exit. A Stop confirmed for this load must not cancel
                 // the next one.
-                iTableTreadFlag = 0;
+                iTableThreadFlag = 0;
                 stopFlag = 0;
                 BeginInvokeOnMainThread(() => UpdateTotCountFooterLabel());
                 BeginInvokeOnMainThread(() => HideProgressBar());
@@ -4409,7 +4409,7 @@ namespace PSTSplitter
             }
             catch (Exception e)
             {
-                iTableTreadFlag = 0;
+                iTableThreadFlag = 0;
                 BeginInvokeOnMainThread(() => { HideProgressBar(); return; });
                 string otpt = string.Format("{0} exception caught", e);
                 Log.WriteErrorLog(" " + otpt + " in VC.DMIT05");
