@@ -1172,7 +1172,7 @@ namespace PSTSplitter
                     MailBodyLabel.Hidden = true;
                     // The stored MapiMessage is converted to a MapiContact so that the typed
                     // contact properties can be read.
-                    MapiContact cnobj = (MapiContact)tableDataSourceObj.TableList[clickedRow].EightColumn.ToMapiMessageItem();
+                    MapiContact contact = (MapiContact)tableDataSourceObj.TableList[clickedRow].EightColumn.ToMapiMessageItem();
                     string nonEmpty = "";
                     Tab1Att.StringValue = " ";
                     string attachments = string.Empty;
@@ -1230,11 +1230,11 @@ namespace PSTSplitter
                         string otpt = string.Format("{0} exception caught", e);
                         Log.WriteErrorLog(" " + otpt + " in VC.TVC0001");
                     }
-                    if (cnobj != null)
+                    if (contact != null)
                     {
                         try
                         {
-                            nonEmpty = cnobj.NameInfo.DisplayName;
+                            nonEmpty = contact.NameInfo.DisplayName;
                             // An empty display name is shown as "Contact".
                             if (nonEmpty.Length <= 0)
                             {
@@ -1259,8 +1259,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConCom2.StringValue = cnobj.ProfessionalInfo.CompanyName;
-                            ConCom2.ToolTip = cnobj.ProfessionalInfo.CompanyName;
+                            ConCom2.StringValue = contact.ProfessionalInfo.CompanyName;
+                            ConCom2.ToolTip = contact.ProfessionalInfo.CompanyName;
                         }
                         catch (Exception e)
                         {
@@ -1269,8 +1269,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConWAdd2.StringValue = cnobj.PersonalInfo.BusinessHomePage.ToString();
-                            ConWAdd2.ToolTip = cnobj.PersonalInfo.BusinessHomePage.ToString();
+                            ConWAdd2.StringValue = contact.PersonalInfo.BusinessHomePage.ToString();
+                            ConWAdd2.ToolTip = contact.PersonalInfo.BusinessHomePage.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1279,8 +1279,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConHAdd2.StringValue = cnobj.PhysicalAddresses.HomeAddress.Address.ToString();
-                            ConHAdd2.ToolTip = cnobj.PhysicalAddresses.HomeAddress.Address.ToString();
+                            ConHAdd2.StringValue = contact.PhysicalAddresses.HomeAddress.Address.ToString();
+                            ConHAdd2.ToolTip = contact.PhysicalAddresses.HomeAddress.Address.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1289,8 +1289,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConBPh2.StringValue = cnobj.Telephones.BusinessTelephoneNumber.ToString();
-                            ConBPh2.ToolTip = cnobj.Telephones.BusinessTelephoneNumber.ToString();
+                            ConBPh2.StringValue = contact.Telephones.BusinessTelephoneNumber.ToString();
+                            ConBPh2.ToolTip = contact.Telephones.BusinessTelephoneNumber.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1299,8 +1299,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConHPh2.StringValue = cnobj.Telephones.HomeTelephoneNumber.ToString();
-                            ConHPh2.ToolTip = cnobj.Telephones.HomeTelephoneNumber.ToString();
+                            ConHPh2.StringValue = contact.Telephones.HomeTelephoneNumber.ToString();
+                            ConHPh2.ToolTip = contact.Telephones.HomeTelephoneNumber.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1309,8 +1309,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConMPh2.StringValue = cnobj.Telephones.MobileTelephoneNumber.ToString();
-                            ConMPh2.ToolTip = cnobj.Telephones.MobileTelephoneNumber.ToString();
+                            ConMPh2.StringValue = contact.Telephones.MobileTelephoneNumber.ToString();
+                            ConMPh2.ToolTip = contact.Telephones.MobileTelephoneNumber.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1319,8 +1319,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConBAdd2.StringValue = cnobj.PhysicalAddresses.WorkAddress.Address.ToString();
-                            ConBAdd2.ToolTip = cnobj.PhysicalAddresses.WorkAddress.Address.ToString();
+                            ConBAdd2.StringValue = contact.PhysicalAddresses.WorkAddress.Address.ToString();
+                            ConBAdd2.ToolTip = contact.PhysicalAddresses.WorkAddress.Address.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1329,8 +1329,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConEmail2.StringValue = cnobj.ElectronicAddresses.Email1.EmailAddress.ToString();
-                            ConEmail2.ToolTip = cnobj.ElectronicAddresses.Email1.EmailAddress.ToString();
+                            ConEmail2.StringValue = contact.ElectronicAddresses.Email1.EmailAddress.ToString();
+                            ConEmail2.ToolTip = contact.ElectronicAddresses.Email1.EmailAddress.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1339,8 +1339,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConBFax2.StringValue = cnobj.ElectronicAddresses.BusinessFax.FaxNumber.ToString();
-                            ConBFax2.ToolTip = cnobj.ElectronicAddresses.BusinessFax.FaxNumber.ToString();
+                            ConBFax2.StringValue = contact.ElectronicAddresses.BusinessFax.FaxNumber.ToString();
+                            ConBFax2.ToolTip = contact.ElectronicAddresses.BusinessFax.FaxNumber.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1349,8 +1349,8 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            ConJobT2.StringValue = cnobj.ProfessionalInfo.Title.ToString();
-                            ConJobT2.ToolTip = cnobj.ProfessionalInfo.Title.ToString();
+                            ConJobT2.StringValue = contact.ProfessionalInfo.Title.ToString();
+                            ConJobT2.ToolTip = contact.ProfessionalInfo.Title.ToString();
                         }
                         catch (Exception e)
                         {
@@ -1365,12 +1365,12 @@ namespace PSTSplitter
                     MailBodyLabel.Hidden = true;
                     EnableCalUI();
                     DisableConUI();
-                    MapiCalendar apnobj = (MapiCalendar)tableDataSourceObj.TableList[clickedRow].EightColumn.ToMapiMessageItem();
+                    MapiCalendar appointment = (MapiCalendar)tableDataSourceObj.TableList[clickedRow].EightColumn.ToMapiMessageItem();
 
                     try
                     {
-                        Tab1Sub.StringValue = apnobj.Subject;
-                        Tab1Sub.ToolTip = apnobj.Subject;
+                        Tab1Sub.StringValue = appointment.Subject;
+                        Tab1Sub.ToolTip = appointment.Subject;
                     }
                     catch (Exception e)
                     {
@@ -1381,8 +1381,8 @@ namespace PSTSplitter
                     }
                     try
                     {
-                        CalStartTime2.StringValue = apnobj.StartDate.ToString();
-                        CalStartTime2.ToolTip = apnobj.StartDate.ToString();
+                        CalStartTime2.StringValue = appointment.StartDate.ToString();
+                        CalStartTime2.ToolTip = appointment.StartDate.ToString();
                     }
                     catch (Exception e)
                     {
@@ -1394,8 +1394,8 @@ namespace PSTSplitter
                     try
                     {
 
-                        CalEndTime2.StringValue = apnobj.EndDate.ToString();
-                        CalEndTime2.ToolTip = apnobj.EndDate.ToString();
+                        CalEndTime2.StringValue = appointment.EndDate.ToString();
+                        CalEndTime2.ToolTip = appointment.EndDate.ToString();
                     }
                     catch (Exception e)
                     {
@@ -1406,8 +1406,8 @@ namespace PSTSplitter
                     }
                     try
                     {
-                        CalLoc2.StringValue = apnobj.Location;
-                        CalLoc2.ToolTip = apnobj.Location;
+                        CalLoc2.StringValue = appointment.Location;
+                        CalLoc2.ToolTip = appointment.Location;
                     }
                     catch (Exception e)
                     {
@@ -2009,12 +2009,12 @@ namespace PSTSplitter
             
             try
             {
-                DateTime cDT = DateTime.Now;
+                DateTime now = DateTime.Now;
                 // A subdirectory named after the current time is appended to the destination. The
                 // name uses the 16th standard format of the current culture, so its shape depends
                 // on locale settings.
-                string cDS = cDT.GetDateTimeFormats()[15];
-                Constants.savingDestPath += "/" + cDS;
+                string timeFolder = now.GetDateTimeFormats()[15];
+                Constants.savingDestPath += "/" + timeFolder;
                 System.IO.Directory.CreateDirectory(Constants.savingDestPath); 
             }
             catch (Exception e)
@@ -2180,10 +2180,10 @@ namespace PSTSplitter
                     // current file's name, so the display name below matches it.
                     if (Constants.filterCheck == true && Constants.Check4 == 1 && curFile.Length > 0)
                     { 
-                        int a = curFile.LastIndexOf("/");
-                        if (a != -1)
+                        int slashIndex = curFile.LastIndexOf("/");
+                        if (slashIndex != -1)
                         { 
-                            fileName2 = curFile.Substring(a + 1);
+                            fileName2 = curFile.Substring(slashIndex + 1);
                             savingFile = curFile;
                         }
                     }
@@ -2413,12 +2413,12 @@ namespace PSTSplitter
                     }
                     // Messages are read in batches of 50 so that a large folder is never loaded
                     // into memory at once. For a folder of 120 items the loop reads from offsets
-                    // 0, 50 and 100. If the folder has fewer than 50 items, e1 is clamped to the
+                    // 0, 50 and 100. If the folder has fewer than 50 items, batchSize is clamped to the
                     // item count, and a single read covers it.
-                    int s = 0, e1 = 50;
-                    if (e1 > iItemCount)
+                    int start = 0, batchSize = 50;
+                    if (batchSize > iItemCount)
                     {
-                        e1 = iItemCount;
+                        batchSize = iItemCount;
                     }
                     // repear from start of each item to end of End by reading 50 msgs at a time on memory only when stop is not clicked and limit of 25 is not reached(for trial)
                     while (true)
@@ -2427,7 +2427,7 @@ namespace PSTSplitter
                         // per run and not per folder. So product type "1" stops after 25 messages
                         // in total across all selected folders. Only messages actually added to an
                         // output file count toward the 25.
-                        if (bStopFlag || (strProductType == "1" && iTotalMailCountExported >= 25) || s >= iItemCount)
+                        if (bStopFlag || (strProductType == "1" && iTotalMailCountExported >= 25) || start >= iItemCount)
                         {
                             break;
                         }
@@ -2436,7 +2436,7 @@ namespace PSTSplitter
                             Aspose.Email.Storage.Pst.MessageInfoCollection msgs = null;
                             try
                             {
-                                msgs = folderinfo.GetContents(s, e1);
+                                msgs = folderinfo.GetContents(start, batchSize);
                             }
                             catch (Exception e)
                             {
@@ -2485,16 +2485,16 @@ namespace PSTSplitter
                                             string otpt = string.Format("{0} exception caught", e);
                                             Log.WriteErrorLog(" " + otpt + " VC.Thread.12012.09871");
                                             // If conversion fails, all filters are skipped and
-                                            // bObAdd stays true, so the message is still copied.
+                                            // bAddMessage stays true, so the message is still copied.
                                             iToskip = 1;
                                         }
-                                        bool bObAdd = true;
+                                        bool bAddMessage = true;
                                         try
                                         {
                                             if (iToskip == 0)
                                             {
                                                 // The filters are combined with AND. Each later
-                                                // check can only keep bObAdd as it is or set it to
+                                                // check can only keep bAddMessage as it is or set it to
                                                 // false. Only the sender check, which runs first,
                                                 // sets it to true.
                                                 if (Constants.filterCheck == true)
@@ -2505,11 +2505,11 @@ namespace PSTSplitter
                                                         // match on the From address.
                                                         if (mm.From.Address.IndexOf(Constants.Check1Text) < 0)
                                                         {
-                                                            bObAdd = false;
+                                                            bAddMessage = false;
                                                         }
                                                         else
                                                         {
-                                                            bObAdd = true;
+                                                            bAddMessage = true;
                                                         }
                                                     }
                                                     if (Constants.Check2 == 1 && Constants.Check2Text.Length > 0)
@@ -2519,15 +2519,15 @@ namespace PSTSplitter
                                                         // MailAddress. The message passes if any of them
                                                         // appears in its To list; Cc and Bcc are not
                                                         // checked.
-                                                        foreach (string s2 in Constants.ToList)
+                                                        foreach (string address in Constants.ToList)
                                                         {
-                                                            Aspose.Email.MailAddress aa = new Aspose.Email.MailAddress(s2);
-                                                            if (mm.To.Contains(aa))
+                                                            Aspose.Email.MailAddress toAddress = new Aspose.Email.MailAddress(address);
+                                                            if (mm.To.Contains(toAddress))
                                                             {
                                                                 foundTo = 1;
                                                             }
                                                         }
-                                                        if (foundTo == 0) { bObAdd = false; }
+                                                        if (foundTo == 0) { bAddMessage = false; }
                                                     }
                                                     if (Constants.Check3 == 1 && Constants.Check3Text.Length > 0)
                                                     {
@@ -2535,7 +2535,7 @@ namespace PSTSplitter
                                                         // match.
                                                         if (mm.Subject.IndexOf(Constants.Check3Text) < 0)
                                                         {
-                                                            bObAdd = false;
+                                                            bAddMessage = false;
                                                         }
                                                     }
                                                     // The size filter does not reject messages. It
@@ -2545,33 +2545,33 @@ namespace PSTSplitter
                                                     // missing file counts as size 0.
                                                     if (Constants.Check4 == 1)
                                                     {
-                                                        long temp = 0;
+                                                        long curFileSize = 0;
                                                         try
                                                         {
-                                                            temp = new System.IO.FileInfo(curFile).Length;
+                                                            curFileSize = new System.IO.FileInfo(curFile).Length;
                                                         }
                                                         catch (Exception e)
                                                         {
                                                             string otpt = string.Format("{0} exception caught", e);
                                                             Log.WriteErrorLog(" " + otpt + " in VC.Th014");
-                                                            temp = 0;
+                                                            curFileSize = 0;
                                                         }
                                                         // Size type 1 scales the value by 1024 and type 2
                                                         // scales it by 1024 twice. Any other type uses the
                                                         // value as bytes. For example, 2.5 with type 2 gives
                                                         // 2621440 bytes.
-                                                        double a1 = Constants.Check4SizeDouble;
+                                                        double sizeLimit = Constants.Check4SizeDouble;
                                                         if (Constants.Check4SizeType == 1)
                                                         {
-                                                            a1 *= 1024;
+                                                            sizeLimit *= 1024;
                                                         }
                                                         if (Constants.Check4SizeType == 2)
                                                         {
-                                                            a1 *= 1024;
-                                                            a1 *= 1024;
+                                                            sizeLimit *= 1024;
+                                                            sizeLimit *= 1024;
                                                         }
-                                                        long a2 = Convert.ToInt64(a1);
-                                                        if (temp > a2)
+                                                        long sizeLimitBytes = Convert.ToInt64(sizeLimit);
+                                                        if (curFileSize > sizeLimitBytes)
                                                         {
                                                             // The full store must be disposed before a new one
                                                             // is created, because pst2 is reassigned just below.
@@ -2584,11 +2584,11 @@ namespace PSTSplitter
                                                                 // not exist yet. For example, "Inbox.pst" rolls over
                                                                 // to "Inbox_1.pst" and then to "Inbox_2.pst".
                                                                 int j = 1;
-                                                                string temSufString = outputfileName.Remove(outputfileName.Length - 4);
-                                                                savingFile = temSufString + "_" + j.ToString() + ".pst";
+                                                                string baseName = outputfileName.Remove(outputfileName.Length - 4);
+                                                                savingFile = baseName + "_" + j.ToString() + ".pst";
                                                                 while (File.Exists(savingFile) == true)
                                                                 {
-                                                                    savingFile = temSufString + "_" + j.ToString() + ".pst";
+                                                                    savingFile = baseName + "_" + j.ToString() + ".pst";
                                                                     j++;
                                                                 }
                                                             }
@@ -2674,14 +2674,14 @@ namespace PSTSplitter
                                                         // inclusive.
                                                         if (CheckDate(mm.Date) == false)
                                                         {
-                                                            bObAdd = false;
+                                                            bAddMessage = false;
                                                         }
                                                     }
                                                     if (Constants.Check6 == 1)
                                                     {
                                                         if (CheckAtt(mm, msg) == false)
                                                         {
-                                                            bObAdd = false;
+                                                            bAddMessage = false;
                                                         }
                                                     }
                                                 }
@@ -2694,7 +2694,7 @@ namespace PSTSplitter
                                         }
                                         // Only messages that passed every filter are added and
                                         // counted.
-                                        if (bObAdd)
+                                        if (bAddMessage)
                                         {
                                             try
                                             {
@@ -2758,9 +2758,9 @@ namespace PSTSplitter
                             string otpt = string.Format("{0} exception caught", e);
                             Log.WriteErrorLog(" " + otpt + " VC.Thread.14");
                         }
-                        // The offset advances by the clamped batch size, so the loop ends once s
+                        // The offset advances by the clamped batch size, so the loop ends once start
                         // reaches iItemCount.
-                        s = s + e1;
+                        start = start + batchSize;
                     }
                     // Release pst independently till each folder contents are Exported . continue loop , repeat to next until iFileCount reaches length of folder size as we call package in each task and dispose to release the memory
                     if (pst2 != null) { pst2.Dispose(); }
@@ -2820,19 +2820,19 @@ namespace PSTSplitter
             {
                 System.IO.MemoryStream mst = new System.IO.MemoryStream();
                 obj.Save(mst, Aspose.Email.SaveOptions.DefaultEml);
-                long len1 = mst.Length;
-                double a1 = Constants.Check4SizeDouble;
+                long emlLength = mst.Length;
+                double sizeLimit = Constants.Check4SizeDouble;
                 if (Constants.Check4SizeType == 1)
                 {
-                    a1 *= 1024;
+                    sizeLimit *= 1024;
                 }
                 if (Constants.Check4SizeType == 2)
                 {
-                    a1 *= 1024;
-                    a1 *= 1024;
+                    sizeLimit *= 1024;
+                    sizeLimit *= 1024;
                 }
-                long a2 = Convert.ToInt64(a1);
-                if (len1 < a2)
+                long sizeLimitBytes = Convert.ToInt64(sizeLimit);
+                if (emlLength < sizeLimitBytes)
                 {
                     return true;
                 }
@@ -2998,30 +2998,30 @@ namespace PSTSplitter
                         {
                             System.IO.MemoryStream mst = new System.IO.MemoryStream();
                             mapiattachment.Save(mst);
-                            long len1 = mst.Length;
-                            double a1 = Constants.Check63SizeDoubleAtt1;
+                            long attLength = mst.Length;
+                            double minSize = Constants.Check63SizeDoubleAtt1;
                             if (Constants.Check63SizeTypeAtt1 == 1)
                             {
-                                a1 *= 1024;
+                                minSize *= 1024;
                             }
                             if (Constants.Check63SizeTypeAtt1 == 2)
                             {
-                                a1 *= 1024;
-                                a1 *= 1024;
+                                minSize *= 1024;
+                                minSize *= 1024;
                             }
-                            long a2 = Convert.ToInt64(a1);
-                            double aa1 = Constants.Check63SizeDoubleAtt2;
+                            long minSizeBytes = Convert.ToInt64(minSize);
+                            double maxSize = Constants.Check63SizeDoubleAtt2;
                             if (Constants.Check63SizeTypeAtt2 == 1)
                             {
-                                aa1 *= 1024;
+                                maxSize *= 1024;
                             }
                             if (Constants.Check63SizeTypeAtt2 == 2)
                             {
-                                aa1 *= 1024;
-                                aa1 *= 1024;
+                                maxSize *= 1024;
+                                maxSize *= 1024;
                             }
-                            long aa2 = Convert.ToInt64(aa1);
-                            if ((a2 < len1) && (len1 < aa2))
+                            long maxSizeBytes = Convert.ToInt64(maxSize);
+                            if ((minSizeBytes < attLength) && (attLength < maxSizeBytes))
                             {
                                 return true;
                             }
@@ -4279,10 +4279,10 @@ namespace PSTSplitter
                     BeginInvokeOnMainThread(() => { DisableStopButton(); return; });
                     return;
                 }
-                int s = 0, e1 = 50;
-                if (e1 > iItemCount)
+                int start = 0, batchSize = 50;
+                if (batchSize > iItemCount)
                 {
-                    e1 = iItemCount;
+                    batchSize = iItemCount;
                 }
                 // Suitable output for mail client table depending on types (contact/apoointment/mail)
                 if (folderinfo.ContainerClass == "IPF.Contact")
@@ -4306,7 +4306,7 @@ namespace PSTSplitter
                     {
                         break;
                     }
-                    if (s >= iItemCount)
+                    if (start >= iItemCount)
                     {
                         break;
                     }
@@ -4315,7 +4315,7 @@ namespace PSTSplitter
                         Aspose.Email.Storage.Pst.MessageInfoCollection msgs = null;
                         try
                         {
-                            msgs = folderinfo.GetContents(s, e1);
+                            msgs = folderinfo.GetContents(start, batchSize);
                         }
                         catch (Exception e)
                         {
@@ -4394,7 +4394,7 @@ namespace PSTSplitter
                         Log.WriteErrorLog(" " + otpt + " VC.DMIT04");
                     }
 
-                    s = s + e1;
+                    start = start + batchSize;
 
                 }
 
@@ -4745,7 +4745,7 @@ namespace PSTSplitter
             {
                 // Display x button , Stop ,Cancel , Ok
                 ShowXButton();
-                NSAlert fileAbort;
+                NSAlert resultDlg;
                 try
                 {
                     Tab22StopButton.Enabled = false;
@@ -4758,7 +4758,7 @@ namespace PSTSplitter
                 }
                 if (bStopFlag)
                 {
-                    fileAbort = new NSAlert()
+                    resultDlg = new NSAlert()
                     {
                         AlertStyle = NSAlertStyle.Informational,
                         InformativeText = "PST file conversion is aborted. Please check destination folder " + Constants.savingDestPath,
@@ -4769,7 +4769,7 @@ namespace PSTSplitter
                 }
                 else
                 {
-                    fileAbort = new NSAlert()
+                    resultDlg = new NSAlert()
                     {
                         AlertStyle = NSAlertStyle.Informational,
                         InformativeText = "PST file conversion is completed successfully. Please check destination folder " + Constants.savingDestPath,
@@ -4778,9 +4778,9 @@ namespace PSTSplitter
 
                     };
                 }
-                fileAbort.AddButton("Ok");
-                fileAbort.AddButton("Cancel");
-                var res68 = fileAbort.RunModal();
+                resultDlg.AddButton("Ok");
+                resultDlg.AddButton("Cancel");
+                var res = resultDlg.RunModal();
                 // The trial notice appears after the completion dialog, whichever button was
                 // pressed.
                 if (strProductType == "1")
@@ -4796,7 +4796,7 @@ namespace PSTSplitter
                     fileInTrail.RunModal();
                 }
                 // Open the report when Ok is pressed.
-                if (res68 == 1000)
+                if (res == 1000)
                 {
                     string outputdir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop); // Let's get the output directory
                     outputdir += "/TalsaTix/PSTSplitter/SavingLog.txt";
@@ -4834,7 +4834,7 @@ namespace PSTSplitter
             try
             {
                 ShowXButton();
-                var fileAbort = new NSAlert()
+                var resultDlg = new NSAlert()
                 {
                     AlertStyle = NSAlertStyle.Informational,
                     InformativeText = "PST file conversion is not complete due to some error. Please check destination folder " + Constants.savingDestPath,
@@ -4842,9 +4842,9 @@ namespace PSTSplitter
                     MessageText = "Aborted",
 
                 };
-                fileAbort.AddButton("Ok");
-                fileAbort.AddButton("Cancel");
-                var res68 = fileAbort.RunModal();
+                resultDlg.AddButton("Ok");
+                resultDlg.AddButton("Cancel");
+                var res = resultDlg.RunModal();
                 if (strProductType == "1")
                 {
                     var fileInTrail = new NSAlert()
@@ -4858,7 +4858,7 @@ namespace PSTSplitter
                     fileInTrail.RunModal();
                 }
                 // Open the report when Ok is pressed.
-                if (res68 == 1000)
+                if (res == 1000)
                 {
                     string outputdir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop); // Let's get the output directory
                     outputdir += "/TalsaTix/PSTSplitter/SavingLog.txt";
