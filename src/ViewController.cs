@@ -81,9 +81,9 @@ namespace PSTSplitter
         /// </summary>
         NSWindow window;
         /// <summary>
-        /// The n sarrays
+        /// The folders chosen in Add Folder
         /// </summary>
-        NSUrl[] nSArrays;
+        NSUrl[] folderUrls;
         /// <summary>
         /// The remove flag
         /// </summary>
@@ -3184,17 +3184,17 @@ namespace PSTSplitter
                         path2 = finfo.Name;
                         // Node type 2 is a mailbox file. Its child of type 3 below is the store's
                         // root folder.
-                        Node objDir1 = new Node(fileName, fileName, fileName, path1, path2, path3, 2, 1, null, null, null, 0);
-                        if (objDir1 == null)
+                        Node fileNode = new Node(fileName, fileName, fileName, path1, path2, path3, 2, 1, null, null, null, 0);
+                        if (fileNode == null)
                         {
                             Log.WriteErrorLog("obj is Null in VC.AF03");
                             continue;
                         }
-                        objDir1.State = 1;
-                        objDir1.Parent = nodeTree;
+                        fileNode.State = 1;
+                        fileNode.Parent = nodeTree;
                         Aspose.Email.Storage.Pst.PersonalStorage pst_ = null;
                         Aspose.Email.Storage.Pst.FolderInfo folderInfo_ = null;
-                        string rootfoldericonname = "";
+                        string rootFolderName = "";
                         Node node2 = null;
                         try
                         {
@@ -3203,33 +3203,33 @@ namespace PSTSplitter
                             // exports read messages through this same PersonalStorage.
                             pst_ = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(fileName, false);
                             folderInfo_ = pst_.RootFolder;
-                            rootfoldericonname = folderInfo_.DisplayName;
-                            if (rootfoldericonname.Length <= 0)
+                            rootFolderName = folderInfo_.DisplayName;
+                            if (rootFolderName.Length <= 0)
                             {
-                                rootfoldericonname = "Root";
+                                rootFolderName = "Root";
                             }
                             int subitems = folderInfo_.ContentCount;
                             // The tree label shows the item count in brackets, for example "Inbox
                             // (42)".
-                            String username = folderInfo_.DisplayName + " (" + subitems.ToString() + ")";
-                            path3 = rootfoldericonname;
-                            node2 = new Node(username, rootfoldericonname, fileName, path1, path2, path3, 3, 0, folderInfo_, pst_, folderInfo_, subitems);
+                            String nodeLabel = folderInfo_.DisplayName + " (" + subitems.ToString() + ")";
+                            path3 = rootFolderName;
+                            node2 = new Node(nodeLabel, rootFolderName, fileName, path1, path2, path3, 3, 0, folderInfo_, pst_, folderInfo_, subitems);
                             if (node2 == null)
                             {
-                                var alreadyExistsDlg = new NSAlert()
+                                var memoryErrorDlg = new NSAlert()
                                 {
                                     AlertStyle = NSAlertStyle.Critical,
                                     Icon = NSImage.ImageNamed(NSImageName.Caution),
                                     MessageText = "Memory allocation error during files Tree creation."
 
                                 };
-                                alreadyExistsDlg.RunModal();
+                                memoryErrorDlg.RunModal();
                                 Log.WriteErrorLog(" Memory allocation error in VC.FillDataForTab2-51 func");
                                 continue;
                             }
                             node2.State = 1;
-                            node2.Parent = objDir1;
-                            objDir1.leaf.Add(node2);
+                            node2.Parent = fileNode;
+                            fileNode.leaf.Add(node2);
                         }
                         catch (Exception e)
                         {
@@ -3239,7 +3239,7 @@ namespace PSTSplitter
                         }
                         try
                         {
-                            FillTreeFromOSTFile(fileName, folderInfo_, pst_, node2, rootfoldericonname, 2, path1, path2, path3);
+                            FillTreeFromOSTFile(fileName, folderInfo_, pst_, node2, rootFolderName, 2, path1, path2, path3);
                         }
                         catch (Exception e)
                         {
@@ -3249,7 +3249,7 @@ namespace PSTSplitter
                         }
                         // A file node is attached to the tree only after its folders have been
                         // filled. A file that fails to open is left out entirely.
-                        nodeTree.NodeList.Add(objDir1);
+                        nodeTree.NodeList.Add(fileNode);
                         inputList.Add(fileName);
                         FooterLabelText.StringValue = " ";
                         RefreshTree();
@@ -3299,8 +3299,8 @@ namespace PSTSplitter
             {
                 if (folderInfo.HasSubFolders)
                 {
-                    List<Aspose.Email.Storage.Pst.FolderInfo> sflclst = folderInfo.GetSubFolders();
-                    foreach (Aspose.Email.Storage.Pst.FolderInfo item in sflclst)
+                    List<Aspose.Email.Storage.Pst.FolderInfo> subFolders = folderInfo.GetSubFolders();
+                    foreach (Aspose.Email.Storage.Pst.FolderInfo item in subFolders)
                     {
                         try
                         {
@@ -3308,23 +3308,23 @@ namespace PSTSplitter
                             // count. Sibling folders with the same display name resolve to the
                             // same folder.
                             int folderItemCount1 = folderInfo.GetSubFolder(item.DisplayName).ContentCount;
-                            String usernameSub = item.DisplayName + " (" + folderItemCount1.ToString() + ")";
+                            String nodeLabelSub = item.DisplayName + " (" + folderItemCount1.ToString() + ")";
                             // folderRoot and PathSub3 grow by one segment per level, for example
                             // "Root/Inbox/Work". The export later uses this path to rebuild the
                             // hierarchy.
                             String folderRootSub = folderRoot + "/" + item.DisplayName;
                             String PathSub3 = path3 + "/" + item.DisplayName;
-                            Node nodeSub = new Node(usernameSub, folderRootSub, fileName, path1, path2, PathSub3, 3, 0, item, pst, folderInfo, folderItemCount1);
+                            Node nodeSub = new Node(nodeLabelSub, folderRootSub, fileName, path1, path2, PathSub3, 3, 0, item, pst, folderInfo, folderItemCount1);
                             if (nodeSub == null)
                             {
-                                var alreadyExistsDlg = new NSAlert()
+                                var memoryErrorDlg = new NSAlert()
                                 {
                                     AlertStyle = NSAlertStyle.Critical,
                                     Icon = NSImage.ImageNamed(NSImageName.Caution),
                                     MessageText = "Memory allocation error during files Tree creation."
 
                                 };
-                                alreadyExistsDlg.RunModal();
+                                memoryErrorDlg.RunModal();
                                 Log.WriteErrorLog(" Memory allocation error in VC.FillDataForTab2-5 func");
                                 return;
                             }
@@ -3454,8 +3454,8 @@ namespace PSTSplitter
                 {
                     ShowProgressBar();
                     FooterLabelText.StringValue = "Loading...";
-                    nSArrays = dlg.Urls;
-                    if (nSArrays.Length == 0)
+                    folderUrls = dlg.Urls;
+                    if (folderUrls.Length == 0)
                     {
                         Log.WriteErrorLog("dlg.Urls size is 0 in VC.AFOL02");
                         var folderError = new NSAlert()
@@ -3473,7 +3473,7 @@ namespace PSTSplitter
                         return;
                     }
                     // Scanning a folder tree and opening every store can take long, so it runs on
-                    // a BackgroundWorker. nSArrays hands the chosen URLs to it.
+                    // a BackgroundWorker. folderUrls hands the chosen URLs to it.
                     BackgroundWorker bw = new BackgroundWorker();
                     bw.DoWork += new DoWorkEventHandler(FillDataForTree);
                     bw.RunWorkerAsync();
@@ -3581,18 +3581,18 @@ namespace PSTSplitter
         {
             try
             {
-                String newString;
+                String relativePath;
                 // root plus its trailing slash is removed from the file path, and the remainder is
                 // split. All segments except the last, which is the file name, are looked up in
                 // the tree. For root "/Users/a/Mail" and file "/Users/a/Mail/2020/x.pst", only
                 // "2020" is searched.
-                newString = folder.Remove(0, root.Length + 1);
-                string[] subDir = newString.Split('/');
+                relativePath = folder.Remove(0, root.Length + 1);
+                string[] subDir = relativePath.Split('/');
                 int folderLen = subDir.Length;
                 int found = 0;
                 int i = 0;
                 foundLevel = 0;
-                Node All = null;
+                Node deepestNode = null;
                 for (i = 0; i < folderLen - 1; i++)
                 {
                     found = 0;
@@ -3602,14 +3602,14 @@ namespace PSTSplitter
                         found = 0;
                         break;
                     }
-                    All = node;
+                    deepestNode = node;
                     foundLevel++;
                 }
                 // On success, node is left at the deepest directory found, and foundLevel gives
                 // how many leading segments already exist.
                 if (foundLevel > 0)
                 {
-                    node = All;
+                    node = deepestNode;
                     return 1;
                 }
                 return 0;
@@ -3634,9 +3634,9 @@ namespace PSTSplitter
                 int rootLen = root.Length;
                 // This gives the same split as FindNode: the file path below root, separated at
                 // each slash. It returns null if the path does not start beyond root.
-                string newString = file.Remove(0, rootLen + 1);
+                string relativePath = file.Remove(0, rootLen + 1);
 
-                return newString.Split('/');
+                return relativePath.Split('/');
             }
             catch (Exception e)
             {
@@ -3655,7 +3655,7 @@ namespace PSTSplitter
         {
             try
             {
-                foreach (var u in nSArrays)
+                foreach (var u in folderUrls)
                 {
                     String root = u.Path;
 
@@ -3685,28 +3685,28 @@ namespace PSTSplitter
 
                     // Get all pst/ost files recursively
                     var pstnames = System.IO.Directory.EnumerateFiles(root, "*.*", System.IO.SearchOption.AllDirectories);
-                    Node objDir11 = new Node(root, root, "", "", "", "", 1, 1, null, null, null, 0);
-                    if (objDir11 == null)
+                    Node curDirNode = new Node(root, root, "", "", "", "", 1, 1, null, null, null, 0);
+                    if (curDirNode == null)
                     {
-                        var alreadyExistsDlg = new NSAlert()
+                        var memoryErrorDlg = new NSAlert()
                         {
                             AlertStyle = NSAlertStyle.Critical,
                             Icon = NSImage.ImageNamed(NSImageName.Caution),
                             MessageText = "Memory allocation error during dir1 Tree creation."
 
                         };
-                        alreadyExistsDlg.RunModal();
+                        memoryErrorDlg.RunModal();
                         Log.WriteErrorLog("FileInfo: " + root + " Memory allocation error in VC.FDFT01");
                         AddFolderFlag = 0;
                         BeginInvokeOnMainThread(() => { HideProgressBar(); return; });
                         BeginInvokeOnMainThread(() => { ClearFooterStatusText(); return; });
                         return;
                     }
-                    objDir11.Parent = nodeTree;
-                    objDir11.State = 1;
-                    nodeTree.NodeList.Add(objDir11);
+                    curDirNode.Parent = nodeTree;
+                    curDirNode.State = 1;
+                    nodeTree.NodeList.Add(curDirNode);
 
-                    Node objDir1 = objDir11;
+                    Node chosenDirNode = curDirNode;
                     foreach (string fileName in pstnames)
                     {
                         try
@@ -3727,32 +3727,32 @@ namespace PSTSplitter
                             // Search in Tree for the directory node of this file
                             // result 1 says the directory is already created inside the chosen
                             // folder's node
-                            Node nodeSelected = objDir1;
+                            Node nodeSelected = chosenDirNode;
                             int foundLevel = 0;
                             int result = FindNode(ref nodeSelected, root, fileName, ref foundLevel);
-                            Node objDir = objDir11;
-                            string[] subInBxDirNames = getSubDirInfo(root, fileName);
-                            if (subInBxDirNames == null)
+                            Node objDir = curDirNode;
+                            string[] subDirNames = getSubDirInfo(root, fileName);
+                            if (subDirNames == null)
                             {
                                 continue;
                             }
                             // if the directory is not created already than create from root node else create from already existing path
                             if (result == 1)
                             {
-                                objDir11 = nodeSelected;
-                                for (int j = foundLevel; j < subInBxDirNames.Length - 1; j++)
+                                curDirNode = nodeSelected;
+                                for (int j = foundLevel; j < subDirNames.Length - 1; j++)
                                 {
-                                    objDir = new Node(subInBxDirNames[j], subInBxDirNames[j], "", "", "", "", 1, 1, null, null, null, 0);
+                                    objDir = new Node(subDirNames[j], subDirNames[j], "", "", "", "", 1, 1, null, null, null, 0);
                                     if (objDir == null)
                                     {
-                                        var alreadyExistsDlg = new NSAlert()
+                                        var memoryErrorDlg = new NSAlert()
                                         {
                                             AlertStyle = NSAlertStyle.Critical,
                                             Icon = NSImage.ImageNamed(NSImageName.Caution),
                                             MessageText = "Memory allocation error during dir2 Tree creation."
 
                                         };
-                                        alreadyExistsDlg.RunModal();
+                                        memoryErrorDlg.RunModal();
                                         Log.WriteErrorLog("FileInfo1: " + root + "FileInfo2: " + fileName + " Memory allocation error in VC.FDFT02");
                                         AddFolderFlag = 0;
                                         BeginInvokeOnMainThread(() => { HideProgressBar(); return; });
@@ -3760,15 +3760,15 @@ namespace PSTSplitter
                                         return;
                                     }
                                     objDir.State = 1;
-                                    objDir.Parent = objDir11;
-                                    objDir11.NodeList.Add(objDir);
-                                    objDir11 = objDir;
+                                    objDir.Parent = curDirNode;
+                                    curDirNode.NodeList.Add(objDir);
+                                    curDirNode = objDir;
                                 }
                             }
                             else
                             {
-                                objDir11 = objDir1;
-                                foreach (string subStr in subInBxDirNames)
+                                curDirNode = chosenDirNode;
+                                foreach (string subStr in subDirNames)
                                 {
                                     if (subStr == finfo.Name)
                                     {
@@ -3777,14 +3777,14 @@ namespace PSTSplitter
                                     objDir = new Node(subStr, subStr, "", " ", "", "", 1, 1, null, null, null, 0);
                                     if (objDir == null)
                                     {
-                                        var alreadyExistsDlg = new NSAlert()
+                                        var memoryErrorDlg = new NSAlert()
                                         {
                                             AlertStyle = NSAlertStyle.Critical,
                                             Icon = NSImage.ImageNamed(NSImageName.Caution),
                                             MessageText = "Memory allocation error during dir3 Tree creation."
 
                                         };
-                                        alreadyExistsDlg.RunModal();
+                                        memoryErrorDlg.RunModal();
                                         Log.WriteErrorLog("FileInfo1: " + root + "FileInfo2: " + fileName + " Memory allocation error in VC.FDFT03");
                                         AddFolderFlag = 0;
                                         BeginInvokeOnMainThread(() => { HideProgressBar(); return; });
@@ -3792,13 +3792,13 @@ namespace PSTSplitter
                                         return;
                                     }
                                     objDir.State = 1;
-                                    objDir.Parent = objDir11;
-                                    objDir11.NodeList.Add(objDir);
-                                    objDir11 = objDir;
+                                    objDir.Parent = curDirNode;
+                                    curDirNode.NodeList.Add(objDir);
+                                    curDirNode = objDir;
                                 }
                             }
-                            // objDir11 is now this file's directory node, found or just created.
-                            objDir = objDir11;
+                            // curDirNode is now this file's directory node, found or just created.
+                            objDir = curDirNode;
                             // Add new node for new pst and add information with related
 
                             String dir = fileName;
@@ -3814,48 +3814,48 @@ namespace PSTSplitter
                             path1 = dir.Remove(0, path3.Length + 1);
                             path2 = finfo.Name;
                             string path4 = "";
-                            Node objDir2 = new Node(finfo.Name, fileName, fileName, path1, path2, path4, 2, 1, null, null, null, 0);
-                            if (objDir2 == null)
+                            Node fileNode = new Node(finfo.Name, fileName, fileName, path1, path2, path4, 2, 1, null, null, null, 0);
+                            if (fileNode == null)
                             {
-                                var alreadyExistsDlg = new NSAlert()
+                                var memoryErrorDlg = new NSAlert()
                                 {
                                     AlertStyle = NSAlertStyle.Critical,
                                     Icon = NSImage.ImageNamed(NSImageName.Caution),
                                     MessageText = "Memory allocation error during dir4 Tree creation."
 
                                 };
-                                alreadyExistsDlg.RunModal();
+                                memoryErrorDlg.RunModal();
                                 Log.WriteErrorLog(" Memory allocation error in VC.FDFT04");
                                 AddFolderFlag = 0;
                                 BeginInvokeOnMainThread(() => { HideProgressBar(); return; });
                                 BeginInvokeOnMainThread(() => { ClearFooterStatusText(); return; });
                                 return;
                             }
-                            objDir2.State = 1;
-                            objDir2.Parent = objDir;
+                            fileNode.State = 1;
+                            fileNode.Parent = objDir;
                             try
                             {
                                 Aspose.Email.Storage.Pst.PersonalStorage pst = Aspose.Email.Storage.Pst.PersonalStorage.FromFile(fileName, false);
                                 Aspose.Email.Storage.Pst.FolderInfo folderInfo = pst.RootFolder;
-                                string rootfoldericonname = folderInfo.DisplayName;
-                                if (rootfoldericonname.Length <= 0)
+                                string rootFolderName = folderInfo.DisplayName;
+                                if (rootFolderName.Length <= 0)
                                 {
-                                    rootfoldericonname = "Root";
+                                    rootFolderName = "Root";
                                 }
                                 int subitems = folderInfo.ContentCount;
-                                String username = folderInfo.DisplayName + " (" + subitems.ToString() + ")";
+                                String nodeLabel = folderInfo.DisplayName + " (" + subitems.ToString() + ")";
                                 path4 = folderInfo.DisplayName;
-                                Node node2 = new Node(username, rootfoldericonname, fileName, path1, path2, path4, 3, 0, folderInfo, pst, folderInfo, subitems);
+                                Node node2 = new Node(nodeLabel, rootFolderName, fileName, path1, path2, path4, 3, 0, folderInfo, pst, folderInfo, subitems);
                                 if (node2 == null)
                                 {
-                                    var alreadyExistsDlg = new NSAlert()
+                                    var memoryErrorDlg = new NSAlert()
                                     {
                                         AlertStyle = NSAlertStyle.Critical,
                                         Icon = NSImage.ImageNamed(NSImageName.Caution),
                                         MessageText = "Memory allocation error during files Tree creation."
 
                                     };
-                                    alreadyExistsDlg.RunModal();
+                                    memoryErrorDlg.RunModal();
                                     Log.WriteErrorLog(" Memory allocation error in VC.FDFT05");
                                     AddFolderFlag = 0;
                                     BeginInvokeOnMainThread(() => { HideProgressBar(); return; });
@@ -3863,14 +3863,14 @@ namespace PSTSplitter
                                     return;
                                 }
                                 node2.State = 1;
-                                node2.Parent = objDir2;
-                                objDir2.leaf.Add(node2);
-                                FillTreeFromOSTFile(fileName, folderInfo, pst, node2, rootfoldericonname, 1, path1, path2, path4);
+                                node2.Parent = fileNode;
+                                fileNode.leaf.Add(node2);
+                                FillTreeFromOSTFile(fileName, folderInfo, pst, node2, rootFolderName, 1, path1, path2, path4);
                                 if (objDir == null)
                                 {
                                     Log.WriteErrorLog("Null reference for " + fileName + " in VC.FDFT06");
                                 }
-                                objDir.NodeList.Add(objDir2);
+                                objDir.NodeList.Add(fileNode);
                             }
                             catch (Exception ex)
                             {
