@@ -37,27 +37,27 @@ namespace PSTSplitter
         /// </summary>
         int AddFolderFlag;
         /// <summary>
-        /// The in put list
+        /// The input list
         /// </summary>
         public List<string> inputList = new List<string>();
         /// <summary>
-        /// The in put list fin
+        /// The input list fin
         /// </summary>
         public List<Node> inputListFin = new List<Node>();
         /// <summary>
-        /// The in put list fin root1
+        /// The input list fin root1
         /// </summary>
         public List<string> inputListFinRoot1 = new List<string>();
         /// <summary>
-        /// The in put list fin root2
+        /// The input list fin root2
         /// </summary>
         public List<string> inputListFinRoot2 = new List<string>();
         /// <summary>
-        /// The in put list fin root3
+        /// The input list fin root3
         /// </summary>
         public List<string> inputListFinRoot3 = new List<string>();
         /// <summary>
-        /// The in put list fin root4
+        /// The input list fin root4
         /// </summary>
         public List<string> inputListFinRoot4 = new List<string>();
         /// <summary>
@@ -90,7 +90,7 @@ namespace PSTSplitter
         int removeFlag;
 
         /// <summary>
-        /// The curmessage count
+        /// The current message count
         /// </summary>
         int curMsgCount;
         /// <summary>
@@ -565,7 +565,7 @@ namespace PSTSplitter
         [Outlet]
         NSProgressIndicator WaitCursor { get; set; }
         /// <summary>
-        /// Stops the button click.
+        /// Asks to stop loading the clicked folder's messages.
         /// </summary>
         /// <param name="sender">The sender.</param>
         [Action("StopButtonClick:")]
@@ -1150,7 +1150,7 @@ namespace PSTSplitter
             }
         }
         /// <summary>
-        /// Tables the view click.
+        /// Shows the clicked message, contact or appointment in the preview.
         /// </summary>
         /// <param name="sender">The sender.</param>
         [Action("TableViewClick:")]
@@ -1583,7 +1583,7 @@ namespace PSTSplitter
 
 
         /// <summary>
-        /// Trees the outline view click.
+        /// Loads the messages of the clicked mailbox folder into the table.
         /// </summary>
         /// <param name="sender">The sender.</param>
         [Action("TreeOutlineViewClick:")]
@@ -1677,7 +1677,7 @@ namespace PSTSplitter
             }
         }
         /// <summary>
-        /// Does the view will disappear.
+        /// Called before the view disappears.
         /// </summary>
         public override void ViewWillDisappear()
         {
@@ -1722,7 +1722,7 @@ namespace PSTSplitter
 
 
         /// <summary>
-        /// Does the view will appear.
+        /// Called before the view appears.
         /// </summary>
         public override void ViewWillAppear()
         {
@@ -1879,7 +1879,7 @@ namespace PSTSplitter
 
         }
         /// <summary>
-        /// Views the did load.
+        /// Sets up the controls and the tree's root after the view loads.
         /// </summary>
         public override void ViewDidLoad()
         {
@@ -1951,7 +1951,7 @@ namespace PSTSplitter
         }
 
         /// <summary>
-        /// Froms the save dlg.
+        /// Starts the split that the options sheet asked for.
         /// </summary>
         /// <param name="nSNotification">The n s notification.</param>
         public void FromSaveDlg(NSNotification nSNotification)
@@ -2045,7 +2045,7 @@ namespace PSTSplitter
 
         }
         /// <summary>
-        /// Bks the thread saving PST.
+        /// Splits the selected folders into new store files, on a background thread.
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="eArgs">The e arguments.</param>
@@ -3280,7 +3280,7 @@ namespace PSTSplitter
         }
 
         /// <summary>
-        /// Fil the tree from os TF ile.
+        /// Fills the tree with the store's folders below the given folder.
         /// </summary>
         /// <param name="fileName">Name of the file.</param>
         /// <param name="folderInfo">The folder information.</param>
@@ -3647,7 +3647,7 @@ namespace PSTSplitter
         }
         // Read pst/ost files from the chosen folders and add them into the tree
         /// <summary>
-        /// Fils the data for tree.
+        /// Fills the tree with the store files found in the chosen folders.
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The e.</param>
@@ -3984,7 +3984,7 @@ namespace PSTSplitter
             }
         }
         /// <summary>
-        /// Enables the cn UI.
+        /// Enables the contact UI.
         /// </summary>
         public void EnableConUI()
         {
@@ -4020,7 +4020,7 @@ namespace PSTSplitter
             }
         }
         /// <summary>
-        /// Disables the cn UI.
+        /// Disables the contact UI.
         /// </summary>
         public void DisableConUI()
         {
@@ -4737,7 +4737,7 @@ namespace PSTSplitter
         }
 
         /// <summary>
-        /// Called when [export complete].
+        /// Called when the export completes.
         /// </summary>
         public void OnExportComplete()
         {
@@ -4827,7 +4827,7 @@ namespace PSTSplitter
             }
         }
         /// <summary>
-        /// Called when [export complete in case of error].
+        /// Called when the export ends on an error.
         /// </summary>
         public void OnExportCompleteInCaseOfError()
         {
