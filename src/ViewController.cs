@@ -3400,7 +3400,6 @@ namespace PSTSplitter
                 });
                 // Only the first equal entry is removed.
                 if (findFlag == true) { inputList.Remove(fileName); retVal = true; }
-                else { retVal = false; }
                 return retVal;
             }
             catch (Exception e)
@@ -4136,16 +4135,14 @@ namespace PSTSplitter
                             {
                                 if (node.EmailCount > 0)
                                 {
-                                    {
-                                        inputListFin.Add(node);
-                                        inputListFinRoot1.Add(node.root1);
-                                        inputListFinRoot2.Add(node.root2);
-                                        inputListFinRoot3.Add(node.root3);
-                                        // The report name is the file path followed by the folder
-                                        // path inside the mailbox.
-                                        string oldOutPath = node.FullPath + "/" + node.root3;
-                                        ExportedItemName.Add(oldOutPath);
-                                    }
+                                    inputListFin.Add(node);
+                                    inputListFinRoot1.Add(node.root1);
+                                    inputListFinRoot2.Add(node.root2);
+                                    inputListFinRoot3.Add(node.root3);
+                                    // The report name is the file path followed by the folder
+                                    // path inside the mailbox.
+                                    string oldOutPath = node.FullPath + "/" + node.root3;
+                                    ExportedItemName.Add(oldOutPath);
                                 }
                             }
                         }
@@ -4158,15 +4155,12 @@ namespace PSTSplitter
                             {
                                 if (node.EmailCount > 0)
                                 {
-                                    {
-                                        inputListFin.Add(node);
-                                        inputListFinRoot1.Add(node.root1);
-                                        inputListFinRoot2.Add(node.root2);
-                                        inputListFinRoot3.Add(node.root3);
-                                        string oldOutPath = node.FullPath + "/" + node.root3;
-                                        ExportedItemName.Add(oldOutPath);
-
-                                    }
+                                    inputListFin.Add(node);
+                                    inputListFinRoot1.Add(node.root1);
+                                    inputListFinRoot2.Add(node.root2);
+                                    inputListFinRoot3.Add(node.root3);
+                                    string oldOutPath = node.FullPath + "/" + node.root3;
+                                    ExportedItemName.Add(oldOutPath);
                                 }
                             }
                         }
@@ -4538,7 +4532,7 @@ namespace PSTSplitter
                 if (node.State == 2)
                 {
                     removeFlag++;
-                    if (node.State == 2 && node.FullName != "DesktopRoot")
+                    if (node.FullName != "DesktopRoot")
                     {
                         int indexFoundNode = 0;
                         if (removeList.Count > 0) { removeList.Clear(); }
@@ -4547,7 +4541,7 @@ namespace PSTSplitter
                             if (nd1.State == 2)
                             {
                                 removeFlag++;
-                                if (node.State == 2 && node.Name == nd1.Name && node.checkBoxFlag == 1)
+                                if (node.Name == nd1.Name && node.checkBoxFlag == 1)
                                 {
                                     // If the removed node's folder is showing in the message pane,
                                     // the pane is cleared first.
